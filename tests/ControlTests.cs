@@ -58,11 +58,11 @@ public class ControlTests
             Transform handle = new GameObject("Handle", typeof(RectTransform)).transform;
             handle.SetParent(background);
             joystick = baseRect.AddComponent<T>();
-            Set(joystick, "background", background);
-            Set(joystick, "handle", handle);
-            Set(joystick, "deadZone", deadZone);
-            Set(joystick, "axisOptions", axes);
-            Set(joystick, "joystickType", JoystickType.Dynamic);
+            Game.Set(joystick, "background", background);
+            Game.Set(joystick, "handle", handle);
+            Game.Set(joystick, "deadZone", deadZone);
+            Game.Set(joystick, "axisOptions", axes);
+            Game.Set(joystick, "joystickType", JoystickType.Dynamic);
         });
         Host.Run(1);
         return joystick;

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -28,14 +27,5 @@ static class Scene
         Rigidbody2D body = o.AddComponent<Rigidbody2D>();
         body.bodyType = type;
         return body;
-    }
-
-    // A private [SerializeField], set as Unity's loader sets it.
-    public static void Set(object target, string field, object value)
-    {
-        for (System.Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly)?.SetValue(target, value);
-        }
     }
 }
