@@ -77,9 +77,9 @@ public class MaskController : MonoBehaviour
             for (int i = 0; i < colliders.Length; i++)
             {
                 GameObject thisCol = colliders[i].gameObject;
-                // Objects inside the circle are only affected if they are already in
-                // maskGameObjectList.
-                if (maskGameObjectList.Contains(thisCol))
+                // Objects inside the circle are only affected if they are in
+                // worldVisiableGameObjectList.
+                if (worldVisiableGameObjectList.Contains(thisCol))
                 {
                     Debug.Log("开始遍历GameObject");
                     if (thisCol.GetComponent<EdgeCollider2D>() != null)

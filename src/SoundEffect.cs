@@ -31,6 +31,12 @@ public class SoundEffect : MonoBehaviour
         }
     }
 
+    // InvokeRepeating calls only methods without parameters: the repeat plays the first clip.
+    void playonce()
+    {
+        playonce(0);
+    }
+
     public void playonce(int num)
     {
         sound.clip = sounds[num];
