@@ -126,6 +126,10 @@ namespace UnityEngine
                     body.transform.position += (Vector3)(body.velocity * dt);
                 }
             }
+            foreach (Rigidbody body in Host.Live<Rigidbody>())
+            {
+                body.transform.position += body.velocity * dt;
+            }
             List<Collider2D> colliders = Host.Live<Collider2D>().Where(c => c.enabled).ToList();
             var now = new Dictionary<(Collider2D, Collider2D), bool>();
             for (int i = 0; i < colliders.Count; i++)

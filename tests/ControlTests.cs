@@ -44,7 +44,7 @@ public class ControlTests
         Assert.Equal(vy + 8, body.velocity.y, 3);
     }
 
-    static T Stick<T>(float deadZone = 0, AxisOptions axes = AxisOptions.Both) where T : Joystick, new()
+    internal static T Stick<T>(float deadZone = 0, AxisOptions axes = AxisOptions.Both) where T : Joystick, new()
     {
         T joystick = null;
         Host.Open("Test", () =>
@@ -68,7 +68,7 @@ public class ControlTests
         return joystick;
     }
 
-    static PointerEventData At(float x, float y) => new PointerEventData { position = new Vector2(x, y) };
+    internal static PointerEventData At(float x, float y) => new PointerEventData { position = new Vector2(x, y) };
 
     [Fact]
     public void JoystickFollowsTheDragWithinItsRim()

@@ -147,6 +147,26 @@ public class LevelTests
     }
 
     [Fact]
+    public void EnemyDynamicStoneCarAndClosetHurtHerAStaticStoneDoesNot()
+    {
+        foreach ((string tag, RigidbodyType2D type, bool trigger, float loss, bool knocked) in new[] { ("Enemy", RigidbodyType2D.Kinematic, false, 2f, true),
+            ("Stone", RigidbodyType2D.Dynamic, false, 2f, true), ("Stone", RigidbodyType2D.Static, false, 0f, false),
+            ("Car", RigidbodyType2D.Kinematic, false, 2f, true), ("Closet", RigidbodyType2D.Kinematic, true, 2f, false) })
+        {
+            Level();
+            GameObject hazard = new GameObject("Hazard") { tag = tag };
+            hazard.transform.position = sister.transform.position + new Vector3(0.9f, 0);
+            Scene.Body(hazard, type).gravityScale = 0;
+            Scene.Box(hazard, 1, 1, trigger);
+            Scene.Make("Top", 0.9f, 1.4f, hazard.transform);
+            float glow = game.scale;
+            Game.Command("stick 1 0 4");
+            Assert.Equal(glow - loss, game.scale, 0);
+            Assert.Equal(knocked, sister.GetComponent<Rigidbody2D>().velocity.x < -1);
+        }
+    }
+
+    [Fact]
     public void SucceedAreaShowsItsPanelAndEndsHerControl()
     {
         Level();
