@@ -281,7 +281,7 @@ public static class Game
 
         // The good ending area with its panel, then the Succeed area.
         GameObject goodPanel = Make("GoodEndingPanel", canvas);
-        GoodEndingLaunch good = girl.goodEndingLaunch = goodPanel.transform.parent.gameObject.AddComponent<GoodEndingLaunch>();
+        GoodEndingLaunch good = girl.goodEndingLaunch = canvas.gameObject.AddComponent<GoodEndingLaunch>();
         good.goodEndingPanel = goodPanel;
         good.enabled = false;
         CanvasGroup[] layers = new[] { "Background", "Image", "Words" }.Select(n => Make(n, goodPanel.transform).AddComponent<CanvasGroup>()).ToArray();
