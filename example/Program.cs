@@ -111,7 +111,7 @@ public static class Game
             + (dialog ? $" dialog=\"{dialog.textLabel.text}\"" : "") + (panels != "" ? " panels: " + panels : "");
     }
 
-    static GameObject Make(string name, Transform parent = null, float x = 0, float y = 0, string tag = "Untagged")
+    public static GameObject Make(string name, Transform parent = null, float x = 0, float y = 0, string tag = "Untagged")
     {
         GameObject o = new GameObject(name) { tag = tag };
         o.transform.SetParent(parent);
@@ -119,7 +119,7 @@ public static class Game
         return o;
     }
 
-    static BoxCollider2D Box(GameObject o, float width, float height, bool trigger = false, float offsetY = 0)
+    public static BoxCollider2D Box(GameObject o, float width, float height, bool trigger = false, float offsetY = 0)
     {
         BoxCollider2D box = o.AddComponent<BoxCollider2D>();
         box.size = new Vector2(width, height);
@@ -128,7 +128,7 @@ public static class Game
         return box;
     }
 
-    static Rigidbody2D Body(GameObject o, RigidbodyType2D type)
+    public static Rigidbody2D Body(GameObject o, RigidbodyType2D type)
     {
         Rigidbody2D body = o.AddComponent<Rigidbody2D>();
         body.bodyType = type;

@@ -38,12 +38,7 @@ namespace UnityEngine
         // Replaces the scene's objects with what the builder makes; Awake and OnEnable run after it returns.
         public static void Open(string scene, Action builder)
         {
-            foreach (GameObject o in objects)
-            {
-                o.destroyed = true;
-                o.components.ForEach(c => c.destroyed = true);
-            }
-            objects.Clear();
+            objects.ToList().ForEach(Discard);
             invokes.Clear();
             destroyQueue.Clear();
             Physics2D.contacts.Clear();
@@ -226,12 +221,14 @@ namespace UnityEngine
             }
             GameObject gameObject = (GameObject)o;
             gameObject.transform.SetParent(null);
-            foreach (GameObject part in Tree(gameObject).ToList())
-            {
-                part.destroyed = true;
-                part.components.ForEach(p => p.destroyed = true);
-                objects.Remove(part);
-            }
+            Tree(gameObject).ToList().ForEach(Discard);
+        }
+
+        static void Discard(GameObject part)
+        {
+            part.destroyed = true;
+            part.components.ForEach(c => c.destroyed = true);
+            objects.Remove(part);
         }
     }
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
-using static Scene;
+using static Game;
 
 public class ControlTests
 {
@@ -11,11 +11,11 @@ public class ControlTests
         CC2D cc = null;
         Host.Open("Test", () =>
         {
-            Box(Make("Ground", 0, -0.5f), 40, 1);
-            GameObject sister = Make("Sister", 0, 1);
+            Box(Make("Ground", null, 0, -0.5f), 40, 1);
+            GameObject sister = Make("Sister", null, 0, 1);
             Body(sister, RigidbodyType2D.Dynamic);
             Box(sister, 1, 2);
-            Make("GroundCheck", 0, 0, sister.transform);
+            Make("GroundCheck", sister.transform, 0, -1);
             cc = sister.AddComponent<CC2D>();
         });
         Host.Run(3);

@@ -1,6 +1,6 @@
 using UnityEngine;
 using Xunit;
-using static Scene;
+using static Game;
 
 public class FallTests
 {
@@ -11,14 +11,14 @@ public class FallTests
         GameObject player = null;
         Host.Open("Test", () =>
         {
-            Box(Make("Ground", 0, -0.5f), 20, 1).tag = "Ground";
-            frame = Make("Frame", 0, 5).AddComponent<Frame>();
+            Box(Make("Ground", null, 0, -0.5f), 20, 1).tag = "Ground";
+            frame = Make("Frame", null, 0, 5).AddComponent<Frame>();
             frame.tag = "Frame";
             Body(frame.gameObject, RigidbodyType2D.Kinematic);
             frame._collider2D = Box(frame.gameObject, 1, 1);
             Box(frame.gameObject, 1, 9, true).offset = new Vector2(0, -4);
             frame.gameObject.AddComponent<AudioSource>();
-            player = Make("Sister", 5, 1);
+            player = Make("Sister", null, 5, 1);
             player.tag = "Player";
             Box(player, 1, 1);
         });
@@ -41,17 +41,17 @@ public class FallTests
         GameObject mask = null, sister = null;
         Host.Open("Test", () =>
         {
-            Box(Make("Ground", 0, -0.5f), 40, 1).tag = "Ground";
-            (byMask, bySister) = (Make("Stone", 0, 0.5f).AddComponent<StoneMove>(), Make("Stone", 10, 0.5f).AddComponent<StoneMove>());
+            Box(Make("Ground", null, 0, -0.5f), 40, 1).tag = "Ground";
+            (byMask, bySister) = (Make("Stone", null, 0, 0.5f).AddComponent<StoneMove>(), Make("Stone", null, 10, 0.5f).AddComponent<StoneMove>());
             foreach (StoneMove stone in new[] { byMask, bySister })
             {
                 Body(stone.gameObject, RigidbodyType2D.Kinematic);
                 Box(stone.gameObject, 1, 1);
                 stone.audioSource = stone.gameObject.AddComponent<AudioSource>();
             }
-            mask = Make("SpriteMaskBro", 0, 5);
+            mask = Make("SpriteMaskBro", null, 0, 5);
             Box(mask, 1, 1, true);
-            sister = Make("Sister", 10, 5);
+            sister = Make("Sister", null, 10, 5);
             Body(sister, RigidbodyType2D.Dynamic);
             Box(sister, 1, 2);
         });

@@ -156,9 +156,9 @@ public class LevelTests
             Level();
             GameObject hazard = new GameObject("Hazard") { tag = tag };
             hazard.transform.position = sister.transform.position + new Vector3(0.9f, 0);
-            Scene.Body(hazard, type).gravityScale = 0;
-            Scene.Box(hazard, 1, 1, trigger);
-            Scene.Make("Top", 0.9f, 1.4f, hazard.transform);
+            Game.Body(hazard, type).gravityScale = 0;
+            Game.Box(hazard, 1, 1, trigger);
+            Game.Make("Top", hazard.transform, 0, 0.4f);
             float glow = game.scale;
             Game.Command("stick 1 0 4");
             Assert.Equal(glow - loss, game.scale, 0);

@@ -1,7 +1,7 @@
 using Cinemachine;
 using UnityEngine;
 using Xunit;
-using static Scene;
+using static Game;
 
 public class MiscTests
 {
@@ -11,8 +11,8 @@ public class MiscTests
         SisterMove sister = null;
         Host.Open("Test", () =>
         {
-            Box(Make("Ground", 0, -0.5f), 40, 1).tag = "Ground";
-            sister = Make("Sister", 0, 1).AddComponent<SisterMove>();
+            Box(Make("Ground", null, 0, -0.5f), 40, 1).tag = "Ground";
+            sister = Make("Sister", null, 0, 1).AddComponent<SisterMove>();
             Body(sister.gameObject, RigidbodyType2D.Dynamic).mass = 10;
             Box(sister.gameObject, 1, 2);
             sister.gameObject.AddComponent<SpriteRenderer>();

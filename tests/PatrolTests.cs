@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
-using static Scene;
+using static Game;
 
 public class PatrolTests
 {
@@ -52,7 +52,7 @@ public class PatrolTests
         Transform motor = null;
         Host.Open("Test", () =>
         {
-            Box(Make("Switch", -3), 1, 1, true).tag = "CarSwitch";
+            Box(Make("Switch", null, -3), 1, 1, true).tag = "CarSwitch";
             motor = Make("Motor").transform;
             Body(motor.gameObject, RigidbodyType2D.Kinematic);
             Box(motor.gameObject, 1, 1);
@@ -69,8 +69,8 @@ public class PatrolTests
         FrogJump frog = null;
         Host.Open("Test", () =>
         {
-            Box(Make("Ground", 0, -0.5f), 20, 1).tag = "Ground";
-            frog = Make("Frog", 0, 0.5f).AddComponent<FrogJump>();
+            Box(Make("Ground", null, 0, -0.5f), 20, 1).tag = "Ground";
+            frog = Make("Frog", null, 0, 0.5f).AddComponent<FrogJump>();
             Body(frog.gameObject, RigidbodyType2D.Dynamic);
             Box(frog.gameObject, 1, 1);
             frog.anim = frog.gameObject.AddComponent<Animator>();
@@ -101,10 +101,10 @@ public class PatrolTests
             (light.red, light.green) = (Make("Red"), Make("Green"));
             car = Make("SmallCar").AddComponent<SmallCar>();
             car.trafficLight = light.gameObject;
-            rider = Make("Sister", 0.5f, 1, car.transform).transform;
-            GameObject far = Make("Station02", 20, 0);
-            fly = Make("FlyCar", 10, 0).AddComponent<FlyCar>();
-            (fly.Station01, fly.Station02) = (Make("Station01", 5, 0), far);
+            rider = Make("Sister", car.transform, 0.5f, 1).transform;
+            GameObject far = Make("Station02", null, 20, 0);
+            fly = Make("FlyCar", null, 10, 0).AddComponent<FlyCar>();
+            (fly.Station01, fly.Station02) = (Make("Station01", null, 5, 0), far);
             Body(fly.gameObject, RigidbodyType2D.Kinematic);
             Box(fly.gameObject, 1, 1);
             foreach (GameObject station in new[] { fly.Station01, far })

@@ -1,12 +1,12 @@
 using UnityEngine;
 using Xunit;
-using static Scene;
+using static Game;
 
 public class SoundAndMaskTests
 {
     static SoundEffect Sound(float x, float distance, float gap)
     {
-        SoundEffect sound = Make("Sound", x).AddComponent<SoundEffect>();
+        SoundEffect sound = Make("Sound", null, x).AddComponent<SoundEffect>();
         sound.gameObject.AddComponent<AudioSource>();
         sound.sounds = new[] { new AudioClip { name = "first" }, new AudioClip { name = "second" } };
         sound.soundDistance = distance;
@@ -55,9 +55,9 @@ public class SoundAndMaskTests
             controller.worldMask = Make("WorldMask");
             controller.worldMask.SetActive(false);
             controller.worldVisiable = Make("WorldVisiable");
-            Transform group = Make("Group", 0, 0, controller.worldVisiable.transform).transform;
-            near = Make("Near", 3, 0, group).AddComponent<EdgeCollider2D>();
-            far = Make("Far", 30, 0, group).AddComponent<EdgeCollider2D>();
+            Transform group = Make("Group", controller.worldVisiable.transform, 0, 0).transform;
+            near = Make("Near", group, 3, 0).AddComponent<EdgeCollider2D>();
+            far = Make("Far", group, 30, 0).AddComponent<EdgeCollider2D>();
             near.gameObject.layer = far.gameObject.layer = 8;
             controller.maskLayers = 1 << 8;
         });
@@ -86,17 +86,17 @@ public class SoundAndMaskTests
         GameObject mask = null, player = null;
         Host.Open("Test", () =>
         {
-            closet = Make("Closet", 0).AddComponent<Closet>();
-            closet2 = Make("Closet2", 10).AddComponent<Closet2>();
-            door = Make("Door", 20).AddComponent<Door>();
+            closet = Make("Closet", null, 0).AddComponent<Closet>();
+            closet2 = Make("Closet2", null, 10).AddComponent<Closet2>();
+            door = Make("Door", null, 20).AddComponent<Door>();
             (closet.ClosetOpen, closet2.ClosetOpen, door.DoorOpen) = (Make("Open"), Make("Open2"), Make("DoorOpen"));
             foreach (Component c in new Component[] { closet, closet2, door })
             {
                 Box(c.gameObject, 2, 2, true);
             }
-            mask = Make("SpriteMaskBro", -5);
+            mask = Make("SpriteMaskBro", null, -5);
             mask.tag = "Mask";
-            player = Make("Sister", -5);
+            player = Make("Sister", null, -5);
             player.tag = "Player";
             foreach (GameObject o in new[] { mask, player })
             {

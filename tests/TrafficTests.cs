@@ -1,6 +1,6 @@
 using UnityEngine;
 using Xunit;
-using static Scene;
+using static Game;
 
 public class TrafficTests
 {
@@ -12,9 +12,9 @@ public class TrafficTests
         Host.Open("Test", () =>
         {
             light = Make("Light").AddComponent<Traffic>();
-            light.red = Make("Red", 0, 0, light.transform);
-            light.green = Make("Green", 0, 0, light.transform);
-            Box(Make("Switch", -5, 0), 1, 1, true).tag = "CarSwitch";
+            light.red = Make("Red", light.transform, 0, 0);
+            light.green = Make("Green", light.transform, 0, 0);
+            Box(Make("Switch", null, -5, 0), 1, 1, true).tag = "CarSwitch";
             GameObject body = Make("Car");
             Body(body, RigidbodyType2D.Kinematic);
             Box(body, 1, 1);

@@ -1,6 +1,6 @@
 using UnityEngine;
 using Xunit;
-using static Scene;
+using static Game;
 
 public class WorldTests
 {
@@ -78,11 +78,11 @@ public class WorldTests
             door.gameObject.AddComponent<EnterMoonDoor>();
             for (int i = 0; i <= 5; i++)
             {
-                Make("Picture" + i, 0, 0, door).SetActive(false);
+                Make("Picture" + i, door, 0, 0).SetActive(false);
             }
             door.gameObject.SetActive(false);
             moon.moonDoor = door.gameObject;
-            GameObject player = Make("Sister", 5);
+            GameObject player = Make("Sister", null, 5);
             player.tag = "Player";
             Body(player, RigidbodyType2D.Kinematic);
             Box(player, 1, 1);
