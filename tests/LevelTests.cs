@@ -12,11 +12,8 @@ public class LevelTests
 
     void Level()
     {
-        Game.Register();
-        Host.Load("Level");
-        Game.Command("wait 1");
+        sister = WorldTests.Level();
         game = GameController.Instance;
-        sister = Find("Sister");
     }
 
     [Fact]

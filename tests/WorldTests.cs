@@ -4,7 +4,7 @@ using static Game;
 
 public class WorldTests
 {
-    static GameObject Level()
+    internal static GameObject Level()
     {
         Game.Register();
         Host.Load("Level");
