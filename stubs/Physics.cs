@@ -59,7 +59,8 @@ namespace UnityEngine
             }
         }
 
-        internal Rigidbody2D Body => GetComponent<Rigidbody2D>();
+        // As in Unity, a collider belongs to the nearest Rigidbody2D at or above it.
+        internal Rigidbody2D Body => GetComponentInParent<Rigidbody2D>();
 
         public Vector2 ClosestPoint(Vector2 position)
         {
@@ -130,6 +131,7 @@ namespace UnityEngine
             {
                 body.transform.position += body.velocity * dt;
             }
+            // Contacts are found from the positions before any push-out; colliders of one body never touch.
             List<Collider2D> colliders = Host.Live<Collider2D>().Where(c => c.enabled).ToList();
             var now = new Dictionary<(Collider2D, Collider2D), bool>();
             for (int i = 0; i < colliders.Count; i++)
@@ -137,25 +139,22 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    Rigidbody2D bodyA = a.Body, bodyB = b.Body;
-                    Vector2 gap = b.Centre - a.Centre;
-                    float overlapX = a.Extent.x + b.Extent.x - Math.Abs(gap.x);
-                    float overlapY = a.Extent.y + b.Extent.y - Math.Abs(gap.y);
                     bool trigger = a.isTrigger || b.isTrigger;
-                    if (a.gameObject == b.gameObject || bodyA == null && bodyB == null || overlapX <= 0 || overlapY <= 0
-                        || !trigger && !IsDynamic(bodyA) && !IsDynamic(bodyB))
+                    if (a.Body != b.Body && Overlap(a, b, out _, out _) && (trigger || IsDynamic(a.Body) || IsDynamic(b.Body)))
                     {
-                        continue;
+                        now[(a, b)] = trigger;
                     }
-                    if (!trigger)
-                    {
-                        float share = IsDynamic(bodyA) && IsDynamic(bodyB) ? 0.5f : 1;
-                        bool alongX = overlapX < overlapY;
-                        float push = (alongX ? overlapX * Math.Sign(gap.x) : overlapY * Math.Sign(gap.y)) * share;
-                        PushOut(bodyA, alongX, -push);
-                        PushOut(bodyB, alongX, push);
-                    }
-                    now[(a, b)] = trigger;
+                }
+            }
+            foreach ((Collider2D a, Collider2D b) in now.Where(p => !p.Value).Select(p => p.Key))
+            {
+                if (Overlap(a, b, out Vector2 gap, out Vector2 overlap))
+                {
+                    float share = IsDynamic(a.Body) && IsDynamic(b.Body) ? 0.5f : 1;
+                    bool alongX = overlap.x < overlap.y;
+                    float push = (alongX ? overlap.x * Math.Sign(gap.x) : overlap.y * Math.Sign(gap.y)) * share;
+                    PushOut(a.Body, alongX, -push);
+                    PushOut(b.Body, alongX, push);
                 }
             }
             var before = contacts;
@@ -168,6 +167,13 @@ namespace UnityEngine
             {
                 Tell(pair.Key, pair.Value, "Exit");
             }
+        }
+
+        static bool Overlap(Collider2D a, Collider2D b, out Vector2 gap, out Vector2 overlap)
+        {
+            gap = b.Centre - a.Centre;
+            overlap = a.Extent + b.Extent - new Vector2(Math.Abs(gap.x), Math.Abs(gap.y));
+            return overlap.x > 0 && overlap.y > 0;
         }
 
         // Pushes a Dynamic body out; it loses its velocity toward the other, and slides with friction

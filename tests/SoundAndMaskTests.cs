@@ -83,7 +83,7 @@ public class SoundAndMaskTests
         Closet closet = null;
         Closet2 closet2 = null;
         Door door = null;
-        GameObject mask = null, player = null;
+        GameObject brother = null, player = null;
         Host.Open("Test", () =>
         {
             closet = Make("Closet", null, 0).AddComponent<Closet>();
@@ -94,17 +94,16 @@ public class SoundAndMaskTests
             {
                 Box(c.gameObject, 2, 2, true);
             }
-            mask = Make("SpriteMaskBro", null, -5);
-            mask.tag = "Mask";
-            player = Make("Sister", null, -5);
-            player.tag = "Player";
-            foreach (GameObject o in new[] { mask, player })
+            brother = Make("Brother", null, -5);
+            player = Make("Sister", null, -5, 0, "Player");
+            foreach (GameObject o in new[] { brother, player })
             {
                 Body(o, RigidbodyType2D.Kinematic);
-                Box(o, 1, 1, true);
             }
+            Box(Make("SpriteMaskBro", brother.transform, 0, 0, "Mask"), 1, 1, true);
+            Box(player, 1, 1, true);
         });
-        foreach ((GameObject visitor, GameObject open, float x) in new[] { (mask, closet.ClosetOpen, 0f), (mask, closet2.ClosetOpen, 10f), (player, door.DoorOpen, 20f) })
+        foreach ((GameObject visitor, GameObject open, float x) in new[] { (brother, closet.ClosetOpen, 0f), (brother, closet2.ClosetOpen, 10f), (player, door.DoorOpen, 20f) })
         {
             open.SetActive(false);
             visitor.transform.position = new Vector3(x, 0);
