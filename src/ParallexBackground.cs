@@ -36,7 +36,7 @@ public class ParallexBackground : MonoBehaviour
         if (Mathf.Abs(cameraTransform.position.x - transform.position.x) >= textureUnitSizeX)
         {
             float offsetPositionX = (cameraTransform.position.x - transform.position.x) % textureUnitSizeX;
-            transform.position = new Vector3(cameraTransform.position.x + offsetPositionX, transform.position.y);
+            transform.position = new Vector3(cameraTransform.position.x - offsetPositionX, transform.position.y);
         }
 
     }

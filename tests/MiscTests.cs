@@ -54,7 +54,7 @@ public class MiscTests
     }
 
     [Fact]
-    public void ParallaxLayerFollowsByItsMultiplierAndJumpsATile()
+    public void ParallaxLayerFollowsByItsMultiplierAndWrapsByOneTileEitherWay()
     {
         Transform camera = null, layer = null;
         Host.Open("Test", () =>
@@ -63,15 +63,26 @@ public class MiscTests
             camera.tag = "MainCamera";
             camera.gameObject.AddComponent<Camera>();
             layer = Make("Layer").transform;
-            layer.gameObject.AddComponent<SpriteRenderer>().sprite = new Sprite { texture = new Texture2D(1000, 100) };
+            layer.gameObject.AddComponent<SpriteRenderer>().sprite = new Sprite { texture = new Texture2D(1024, 100) };
             Game.Set(layer.gameObject.AddComponent<ParallexBackground>(), "parallaxEffectMultiplier", new Vector2(0.5f, 0));
         });
         Host.Run(1);
-        foreach ((float cameraX, float layerX) in new[] { (2f, 1f), (12f, 6f), (30f, 35f) })
+        foreach (float step in new[] { 0.1f, -0.1f })
         {
-            camera.position = new Vector3(cameraX, 0);
-            Host.Run(1);
-            Assert.Equal(layerX, layer.position.x, 3);
+            int wraps = 0;
+            for (int i = 0; i < 500; i++)
+            {
+                float x = layer.position.x;
+                camera.position += new Vector3(step, 0);
+                Host.Run(1);
+                float wrap = layer.position.x - x - step * 0.5f;
+                if (Mathf.Abs(wrap) > 0.001f)
+                {
+                    Assert.Equal(step * 102.4f, wrap, 3);
+                    wraps++;
+                }
+            }
+            Assert.NotEqual(0, wraps);
         }
     }
 
