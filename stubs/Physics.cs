@@ -133,14 +133,16 @@ namespace UnityEngine
             }
             // Contacts are found from the positions before any push-out; colliders of one body never touch.
             List<Collider2D> colliders = Host.Live<Collider2D>().Where(c => c.enabled).ToList();
+            Dictionary<Collider2D, Rigidbody2D> bodies = colliders.ToDictionary(c => c, c => c.Body);
             var now = new Dictionary<(Collider2D, Collider2D), bool>();
             for (int i = 0; i < colliders.Count; i++)
             {
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
+                    Rigidbody2D bodyA = bodies[a], bodyB = bodies[b];
                     bool trigger = a.isTrigger || b.isTrigger;
-                    if (a.Body != b.Body && Overlap(a, b, out _, out _) && (trigger || IsDynamic(a.Body) || IsDynamic(b.Body)))
+                    if (bodyA != bodyB && Overlap(a, b, out _, out _) && (trigger || IsDynamic(bodyA) || IsDynamic(bodyB)))
                     {
                         now[(a, b)] = trigger;
                     }
@@ -150,11 +152,12 @@ namespace UnityEngine
             {
                 if (Overlap(a, b, out Vector2 gap, out Vector2 overlap))
                 {
-                    float share = IsDynamic(a.Body) && IsDynamic(b.Body) ? 0.5f : 1;
+                    Rigidbody2D bodyA = bodies[a], bodyB = bodies[b];
+                    float share = IsDynamic(bodyA) && IsDynamic(bodyB) ? 0.5f : 1;
                     bool alongX = overlap.x < overlap.y;
                     float push = (alongX ? overlap.x * Math.Sign(gap.x) : overlap.y * Math.Sign(gap.y)) * share;
-                    PushOut(a.Body, alongX, -push);
-                    PushOut(b.Body, alongX, push);
+                    PushOut(bodyA, alongX, -push);
+                    PushOut(bodyB, alongX, push);
                 }
             }
             var before = contacts;
