@@ -38,9 +38,12 @@ public class Dialog : MonoBehaviour
     private void OnEnable()
     {
         // Each enable shows textList[index] straight away; passDialog resets index to 0 when
-        // finishing, so re-enabling restarts.
+        // finishing, so re-enabling restarts. Unity runs Start on the first enable only, so the
+        // 5 s clock and the freeze restart here too.
         textLabel.text = textList[index];
         index++;
+        lastMoment = Time.time;
+        Start();
     }
 
     void Start()

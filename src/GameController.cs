@@ -92,6 +92,7 @@ public class GameController : MonoBehaviour
         scale += 4f;
         if (scale > 8f)
         {
+            animBrother.speed = 1f;
             animBrother.SetBool("isDie", false);
             starBro.GetComponent<SpriteRenderer>().enabled = true;
         }

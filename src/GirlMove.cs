@@ -109,7 +109,7 @@ public class GirlMove : MonoBehaviour
             invincibleTimer -= Time.deltaTime;
             if (invincibleTimer <= 0)
             {
-                Girl.GetComponent<SpriteRenderer>().color = new Color(255, 255, 255, 255);
+                Girl.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1);
                 isInvincible = false;
                 invincibleTimer = 2f;
             }
@@ -192,11 +192,10 @@ public class GirlMove : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D other)
     {
-        // Returning here also skips platform parenting, Succeed, the ending areas and the Heart
-        // sound while invincible.
-        if (isInvincible) { return; }
+        // Only the hurts wait out invincibility; riding, Succeed, the ending areas and the Heart
+        // sound do not.
         // The Closet damages her without knockback or the hurt lock.
-        if (other.gameObject.tag == "Closet")
+        if (other.gameObject.tag == "Closet" && !isInvincible)
         {
             GameController.Instance.totalDamage++;
             isInvincible = true;
@@ -232,7 +231,7 @@ public class GirlMove : MonoBehaviour
             gameObject.transform.SetParent(other.transform);
         }
         // A Car trigger both parents her and can damage her, using the same rule as the collision.
-        if (other.gameObject.tag == "Car")
+        if (other.gameObject.tag == "Car" && !isInvincible)
         {
             if ((other.gameObject.transform.GetChild(0).position.y - GroundCheck.transform.position.y) > 0f)
             {

@@ -8,6 +8,7 @@ public class SisterMove : MonoBehaviour
     private float speed;
     private Rigidbody2D rigid2D;
     private bool lastIsGrounded;
+    private bool jumpPressed;
     public float jumpForce;
     public void Start()
     {        
@@ -19,6 +20,16 @@ public class SisterMove : MonoBehaviour
         lastIsGrounded = true;
     }    
 
+    private void Update()
+    {
+        // Button-down holds for one rendered frame, so it is caught here and spent by the next
+        // physics step.
+        if (Input.GetButtonDown("Jump"))
+        {
+            jumpPressed = true;
+        }
+    }
+
     private void FixedUpdate()
     {
         // GetAxisRaw returns only -1, 0 or 1, so horizontal speed is always exactly 0 or ±speed.
@@ -27,12 +38,13 @@ public class SisterMove : MonoBehaviour
         Move();
         // The jump is gated by isGrounded, which is cleared here and set again only by a
         // collision.
-        if (Input.GetButtonDown("Jump") && isGrounded)
+        if (jumpPressed && isGrounded)
         {
             rigid2D.AddForce(Vector2.up * jumpForce);
             isGrounded = false;
             lastIsGrounded = isGrounded;
         }
+        jumpPressed = false;
 
         // The speed chosen here is used by Move on the next physics step, not this one.
         if (Input.GetKey(KeyCode.LeftShift))

@@ -23,8 +23,8 @@ public class StoneMove : MonoBehaviour
     {
         time_end = Time.time;
         // For 15 seconds after starting it always keeps moving. After that it freezes once the x
-        // plus y velocity drops below 1.5.
-        if (startMove && time_end - time_beg > 15f && gameObject.GetComponent<Rigidbody2D>().velocity.x + gameObject.GetComponent<Rigidbody2D>().velocity.y < 1.5)
+        // plus y speed drops below 1.5.
+        if (startMove && time_end - time_beg > 15f && Mathf.Abs(gameObject.GetComponent<Rigidbody2D>().velocity.x) + Mathf.Abs(gameObject.GetComponent<Rigidbody2D>().velocity.y) < 1.5)
         {
             // Making the body static locks the stone in place for good.
             gameObject.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static;

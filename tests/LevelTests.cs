@@ -180,6 +180,7 @@ public class LevelTests
         Level();
         Assert.Contains("dialog=\"Sister: It is so dark here.\"", Game.Command("stick 1 0 90"));
         Transform bubble = Find("Bubble").transform;
+        GameObject dialog = Find("Dialog");
         Game.Command("wait 60");
         float x = sister.transform.position.x;
         Assert.Contains("dialog=\"Sister: It is so dark here.\"", Game.Command("stick 1 0 60"));
@@ -195,5 +196,10 @@ public class LevelTests
         Assert.DoesNotContain("dialog=", done);
         Game.Command("stick 1 0 10");
         Assert.True(sister.transform.position.x > x + 0.7f);
+        Game.Command("wait 300");
+        dialog.SetActive(true);
+        x = sister.transform.position.x;
+        Assert.Contains("dialog=\"Sister: It is so dark here.\"", Game.Command("stick 1 0 10"));
+        Assert.Equal(x, sister.transform.position.x, 3);
     }
 }

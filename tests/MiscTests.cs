@@ -30,12 +30,12 @@ public class MiscTests
         Assert.True(sister.GetComponent<SpriteRenderer>().flipX);
         Input.SetKey(KeyCode.LeftArrow, false);
         Input.SetKey(KeyCode.Space, true);
-        Host.Run(1);
+        Host.Run(2);
         Assert.True(body.velocity.y > 7 && !sister.isGrounded);
         Input.SetKey(KeyCode.Space, false);
         Host.Run(5);
         Input.SetKey(KeyCode.Space, true);
-        Host.Run(1);
+        Host.Run(2);
         Assert.True(body.velocity.y < 7);
         Host.Run(100);
         Assert.True(sister.isGrounded);

@@ -19,7 +19,7 @@ public class WorldTests
         Transform car = GameObject.Find("Car").transform;
         float glow = GameController.Instance.scale;
         sister.transform.position = new Vector3(car.position.x - 2.3f, 1);
-        Game.Command("wait 110");
+        Game.Command("wait 60");
         Assert.True(GameController.Instance.scale < glow && car.localScale.x < 0);
         foreach ((string ride, float top) in new[] { ("Platform", 1.5f), ("Car", 1.5f) })
         {
