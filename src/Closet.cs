@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class Closet : MonoBehaviour
 {
-    private bool iscloesd = true;
+    private bool isClosed = true;
     public GameObject ClosetOpen;
     // Start is called before the first frame update
     void Start()

@@ -4,7 +4,7 @@ using UnityEngine;
 /// </summary>
 public class Closet2 : MonoBehaviour
 {
-    private bool iscloesd = true;
+    private bool isClosed = true;
     public GameObject ClosetOpen;
     // Start is called before the first frame update
     void Start()
