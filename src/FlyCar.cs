@@ -22,7 +22,7 @@ public class FlyCar : MonoBehaviour
     void Update()
     {
         // Works in localPosition, so both stations should share this object's parent space.
-        gameObject.transform.localPosition = Vector2.MoveTowards(gameObject.transform.localPosition, Destination.transform.localPosition - new Vector3(0, 0, 0), speed);
+        gameObject.transform.localPosition = Vector2.MoveTowards(gameObject.transform.localPosition, Destination.transform.localPosition, speed);
     }
 
     private void Flip()
@@ -37,9 +37,9 @@ public class FlyCar : MonoBehaviour
             Flip();
             if (transform.Find("Sister"))
             {
-                Transform son = transform.Find("Sister");
-                son.localScale = new Vector3(son.localScale.x * -1, son.localScale.y, 0);
-                son.localPosition = new Vector3(son.localPosition.x * -1, son.localPosition.y, 0);
+                Transform sister = transform.Find("Sister");
+                sister.localScale = new Vector3(sister.localScale.x * -1, sister.localScale.y, 0);
+                sister.localPosition = new Vector3(sister.localPosition.x * -1, sister.localPosition.y, 0);
             }
             if (Destination == Station01)
                 Destination = Station02;

@@ -10,7 +10,7 @@ public class FollowSister : MonoBehaviour
     public float threshold;
     public float speed;
     Vector2 pre;
-    float mid_scale;
+    float maskScale;
     private void Start()    
     {
         threshold = 1.5f;
@@ -18,7 +18,7 @@ public class FollowSister : MonoBehaviour
         brother = GameObject.Find("Brother");
         sister = GameObject.Find("Sister");
         MaskBro = GameObject.Find("SpriteMaskBro");
-        mid_scale = MaskBro.GetComponent<Transform>().localScale.x;
+        maskScale = MaskBro.GetComponent<Transform>().localScale.x;
         // Hides the mask until the brother reaches the sister. The x scale is kept so it can be
         // restored on arrival.
         MaskBro.GetComponent<Transform>().localScale = new Vector3(0, 0, 1);
@@ -35,7 +35,7 @@ public class FollowSister : MonoBehaviour
         {
             brother.transform.GetComponent<SpriteRenderer>().flipX = sister.transform.GetComponent<SpriteRenderer>().flipX;
             brother.GetComponent<SpriteRenderer>().enabled = true;
-            MaskBro.GetComponent<Transform>().localScale = new Vector3(mid_scale, mid_scale, 1);
+            MaskBro.GetComponent<Transform>().localScale = new Vector3(maskScale, maskScale, 1);
             // Hands following over to BrotherFollowing and removes this component, so the join
             // runs only once.
             brother.AddComponent<BrotherFollowing>();

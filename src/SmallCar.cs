@@ -44,9 +44,9 @@ public class SmallCar : MonoBehaviour
                 transform.localScale = new Vector3(transform.localScale.x * -1, transform.localScale.y, 0);
                 if (transform.Find("Sister"))
                 {
-                    Transform son = transform.Find("Sister");
-                    son.localScale = new Vector3(son.localScale.x * -1, son.localScale.y, 0);
-                    son.localPosition = new Vector3(son.localPosition.x * -1, son.localPosition.y, 0);
+                    Transform sister = transform.Find("Sister");
+                    sister.localScale = new Vector3(sister.localScale.x * -1, sister.localScale.y, 0);
+                    sister.localPosition = new Vector3(sister.localPosition.x * -1, sister.localPosition.y, 0);
                 }
                 directionRight = !directionRight;
                 timer = 0;
