@@ -161,7 +161,7 @@ public class GirlMove : MonoBehaviour
         if (other.gameObject.tag == "Stone")
         {
             // Only Dynamic stones hurt. Stones with any other body type do nothing.
-            if ((other.gameObject.GetComponent<Rigidbody2D>()).bodyType == RigidbodyType2D.Dynamic)
+            if (other.gameObject.GetComponent<Rigidbody2D>().bodyType == RigidbodyType2D.Dynamic)
             {
                 hurt(other.gameObject);
 

@@ -31,7 +31,6 @@ public class Mushroom : MonoBehaviour
                 // Impulse changes velocity at once by jumpForce / mass, e.g. 15 upward for mass 1.
                 other.gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(0f, jumpForce), ForceMode2D.Impulse);
                 anim.speed = 0.7f;
-                anim.speed = 0.7f;
                 anim.Play("mushjump");
                 anim2.Play("MushMove");
             }

@@ -26,22 +26,20 @@ public class SpiderMove : MonoBehaviour
     }
     private void FixedUpdate()
     {
+        if (directionRight)
         {
-            if (directionRight)
-            {
-                transform.Translate(Vector2.up * speed * Time.deltaTime);
+            transform.Translate(Vector2.up * speed * Time.deltaTime);
 
-            }
-            else
-            {
-                transform.Translate(Vector2.down * speed * Time.deltaTime);
-            }
-            timer += Time.deltaTime;
-            if (timer >= moveTime)
-            {
-                directionRight = !directionRight;
-                timer = 0;
-            }
+        }
+        else
+        {
+            transform.Translate(Vector2.down * speed * Time.deltaTime);
+        }
+        timer += Time.deltaTime;
+        if (timer >= moveTime)
+        {
+            directionRight = !directionRight;
+            timer = 0;
         }
     }
 }
